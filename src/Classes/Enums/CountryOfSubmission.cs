@@ -1,4 +1,5 @@
 using Calvalor.Scripting.SDKCore;
+using Calvalor.Scripting.SDKCore.Enums;
 
 namespace calvalor.SDK.SEPA.Classes.Enums;
 
