@@ -5,8 +5,16 @@
 //
 // Error codes (LastError.ErrorCode), the stand-in's own:
 //   1 not initialised (Init missing, or after Free)   2 bank database can't be read
+//   3 invalid IBAN                                      4 wrong IBAN check digits
+//   5 bank (BLZ or BIC) not in the database             6 country without IBAN, or not in SEPA
+//   7 invalid creditor identifier                       8 BLZ and account give no IBAN
+//   9 unknown version or country of submission
 using System.Globalization;
 using Calvalor.SEPA.Classes;
+using IbanNet;
+using IbanNet.Builders;
+using IbanNet.Registry;
+using IbanNet.Validation.Results;
 
 namespace Calvalor.SEPA.Classes
 {
@@ -113,13 +121,18 @@ namespace Calvalor.SEPA
 
     public class Sepa
     {
-        private const long ErrNichtInitialisiert = 1, ErrDatenbank = 2;
+        private const long ErrNichtInitialisiert = 1, ErrDatenbank = 2, ErrIban = 3, ErrPruefziffer = 4, ErrBank = 5,
+            ErrLand = 6, ErrCI = 7, ErrKonto = 8, ErrVersion = 9;
+        private static readonly string[] Laender = ["DE", "AT", "CH"];
+        private static readonly IbanParser Parser = new(IbanRegistry.Default);
+        private static readonly IbanValidator Validator = new();
 
         private record Bank(string Land, string BLZ, string BIC, string BankName, string Ort, string Strasse, int Art);
 
         private List<Bank>? banks;
         private XMLInfo info = new();
         private string? tempPath;
+        private int version = 8, land;
 
         public SepaError LastError { get; private set; } = new(0, "");
         public SepaWarning LastWarning { get; private set; } = new(0, "");
@@ -170,21 +183,229 @@ namespace Calvalor.SEPA
 
         public bool SetLogFile(string path, int action, int content, int flush) => throw new NotImplementedException();
         public bool SetLogFileInhalt(int content) => throw new NotImplementedException();
-        public bool CheckIBAN(string iban) => throw new NotImplementedException();
-        public bool CheckIBAN_Strong(string iban) => throw new NotImplementedException();
-        public bool CheckIBANLand(string land, int sepaOnly) => throw new NotImplementedException();
-        public BLZKonto GetBLZKonto(string iban) => throw new NotImplementedException();
-        public string GetBIC(string blz) => throw new NotImplementedException();
-        public int CheckSEPATeilnahme(string bic) => throw new NotImplementedException();
-        public XMLBankInfo GetBankInfo(string bic) => throw new NotImplementedException();
-        public bool CheckCI(string ci) => throw new NotImplementedException();
-        public XMLConvert ConvertBLZKonto(string blz, string konto) => throw new NotImplementedException();
-        public bool SetVersionUndLand(int version, int land) => throw new NotImplementedException();
+        public bool CheckIBAN(string iban)
+        {
+            Reset();
+            return ParseIban(iban) is not null;
+        }
+
+        /// <summary>
+        /// CheckIBAN, and the IBAN's bank code is a bank of the database.
+        /// </summary>
+        public bool CheckIBAN_Strong(string iban)
+        {
+            Reset();
+            return Initialised() && ParseIban(iban) is { } parsed && FindBank(parsed) != null;
+        }
+
+        /// <summary>
+        /// True when land has IBANs and, with sepaOnly 1, is a SEPA member.
+        /// </summary>
+        public bool CheckIBANLand(string land, int sepaOnly)
+        {
+            Reset();
+            if (!IbanRegistry.Default.TryGetValue(land.ToUpperInvariant(), out var country))
+            {
+                return Fail(ErrLand, $"Das Land '{land}' kennt keine IBAN.");
+            }
+
+            return sepaOnly != 1 || country.Sepa?.IsMember == true
+                || Fail(ErrLand, $"Das Land '{land}' nimmt nicht an SEPA teil.");
+        }
+
+        public BLZKonto GetBLZKonto(string iban)
+        {
+            Reset();
+            if (!Initialised() || ParseIban(iban) is not { } parsed || FindBank(parsed) is not { } bank)
+            {
+                return new BLZKonto();
+            }
+
+            var kontoLang = parsed.Bban[AccountStart(parsed.Country)..];
+            return new BLZKonto
+            {
+                Land = bank.Land, BLZ = bank.BLZ, KontoLang = kontoLang, Konto = kontoLang.TrimStart('0'),
+                BIC = bank.BIC, BankName = bank.BankName, Ort = bank.Ort,
+            };
+        }
+
+        /// <summary>
+        /// The BIC of the bank with that code in the country of submission.
+        /// </summary>
+        public string GetBIC(string blz)
+        {
+            Reset();
+            return Initialised() && FindBank(Laender[land], blz) is { } bank ? bank.BIC : "";
+        }
+
+        public int CheckSEPATeilnahme(string bic)
+        {
+            Reset();
+            return Initialised() && FindBank(bic) is { } bank ? bank.Art : 0;
+        }
+
+        public XMLBankInfo GetBankInfo(string bic)
+        {
+            Reset();
+            if (!Initialised() || FindBank(bic) is not { } bank)
+            {
+                return new XMLBankInfo();
+            }
+
+            return new XMLBankInfo
+            {
+                Art = bank.Art, BIC = bank.BIC, BankName = bank.BankName, LandKurz = bank.Land,
+                Land = IbanRegistry.Default[bank.Land].NativeName, Strasse = bank.Strasse, Ort = bank.Ort,
+            };
+        }
+
+        public bool CheckCI(string ci)
+        {
+            Reset();
+            return ValidCI(ci);
+        }
+
+        /// <summary>
+        /// The IBAN of bank code and account in the country of submission, and the bank's BIC.
+        /// </summary>
+        public XMLConvert ConvertBLZKonto(string blz, string konto)
+        {
+            Reset();
+            if (!Initialised() || FindBank(Laender[land], blz) is not { } bank || BuildIban(blz, konto) is not { } iban)
+            {
+                return new XMLConvert();
+            }
+
+            return new XMLConvert { BLZ = blz, Konto = konto, BIC = bank.BIC, IBAN = iban };
+        }
+
+        /// <summary>
+        /// Keeps the XML version (XMLFileStructure) and the country of submission (CountryOfSubmission).
+        /// </summary>
+        public bool SetVersionUndLand(int version, int land)
+        {
+            Reset();
+            if (!(version is >= 1 and <= 8 or 50 or 51) || land < 0 || land >= Laender.Length)
+            {
+                return Fail(ErrVersion, $"Version {version} oder Land {land} ist unbekannt.");
+            }
+
+            this.version = version;
+            this.land = land;
+            return true;
+        }
         public bool CreateXMLExt(XMLCreateExt header) => throw new NotImplementedException();
         public bool WriteXMLExt(XMLWriteExt tx) => throw new NotImplementedException();
         public XMLClose CloseXML() => throw new NotImplementedException();
         public bool IsTargetDatum(DateTime date) => throw new NotImplementedException();
         public DateTime GetTargetDatum(DateTime date, int days, int skip) => throw new NotImplementedException();
+
+        private Iban? ParseIban(string iban)
+        {
+            if (Parser.TryParse(iban, out var parsed))
+            {
+                return parsed!;
+            }
+
+            if (Validator.Validate(iban).Error is InvalidCheckDigitsResult)
+            {
+                Fail(ErrPruefziffer, $"Die Prüfziffer der IBAN '{iban}' ist falsch.");
+            }
+            else
+            {
+                Fail(ErrIban, $"Die IBAN '{iban}' ist ungültig.");
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The IBAN of bank code and account in the country of submission, the account padded as its
+        /// layout needs; null with the error set when they don't fit it.
+        /// </summary>
+        private string? BuildIban(string blz, string konto)
+        {
+            var country = IbanRegistry.Default[Laender[land]];
+            try
+            {
+                // The builder lays the account into the BBAN's end and the bank code over its start.
+                if (konto.Length > country.Bban.Length - AccountStart(country))
+                {
+                    throw new BankAccountBuilderException("Die Kontonummer ist zu lang.");
+                }
+
+                var iban = new IbanBuilder().WithCountry(country).WithBankIdentifier(blz, false).WithBankAccountNumber(konto, true).Build();
+                return ParseIban(iban) is null ? null : iban;
+            }
+            catch (BankAccountBuilderException ex)
+            {
+                Fail(ErrKonto, $"Aus BLZ '{blz}' und Konto '{konto}' lässt sich keine IBAN bilden: {ex.Message}");
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Where the account part starts in the country's BBAN: after the bank and branch codes.
+        /// </summary>
+        private static int AccountStart(IbanCountry country)
+        {
+            return Math.Max(country.Bank.Position + country.Bank.Length, country.Branch.Position + country.Branch.Length)
+                - country.Bban.Position;
+        }
+
+        private Bank? FindBank(Iban iban)
+        {
+            return FindBank(iban.Country.TwoLetterISORegionName, iban.BankIdentifier ?? "");
+        }
+
+        private Bank? FindBank(string land, string blz)
+        {
+            var bank = banks!.FirstOrDefault(b => b.Land == land && b.BLZ == blz);
+            if (bank == null)
+            {
+                Fail(ErrBank, $"Die Bank mit der BLZ '{blz}' ({land}) ist nicht bekannt.");
+            }
+
+            return bank;
+        }
+
+        /// <summary>
+        /// An 8-character BIC matches the same BIC with XXX.
+        /// </summary>
+        private Bank? FindBank(string bic)
+        {
+            var full = bic.Trim().ToUpperInvariant() is { Length: 8 } b ? b + "XXX" : bic.Trim().ToUpperInvariant();
+            var bank = banks!.FirstOrDefault(b => b.BIC == full);
+            if (bank == null)
+            {
+                Fail(ErrBank, $"Die Bank mit dem BIC '{bic}' ist nicht bekannt.");
+            }
+
+            return bank;
+        }
+
+        /// <summary>
+        /// Creditor identifier: country code, two check digits, a business code that the check leaves
+        /// out, the national id; mod 97 as for an IBAN.
+        /// </summary>
+        private bool ValidCI(string ci)
+        {
+            var value = ci.Replace(" ", "").ToUpperInvariant();
+            if (value.Length < 8 || value.Length > 35 || !value.All(char.IsAsciiLetterOrDigit)
+                || !char.IsAsciiLetter(value[0]) || !char.IsAsciiLetter(value[1]) || !char.IsAsciiDigit(value[2]) || !char.IsAsciiDigit(value[3]))
+            {
+                return Fail(ErrCI, $"Die Gläubiger-ID '{ci}' ist ungültig.");
+            }
+
+            int rest = 0;
+            foreach (var c in value[7..] + value[..4])
+            {
+                var digits = char.IsAsciiDigit(c) ? c - '0' : c - 'A' + 10;
+                rest = (rest * (digits < 10 ? 10 : 100) + digits) % 97;
+            }
+
+            return rest == 1 || Fail(ErrCI, $"Die Prüfziffer der Gläubiger-ID '{ci}' ist falsch.");
+        }
 
         private void Reset()
         {
