@@ -1,6 +1,8 @@
-const { SEPA_Type: SEPA, XMLFileStructure_Type: XMLFileStructure, CountryOfSubmission_Type: CountryOfSubmission } = import.meta;
+const { SEPA_Type: SEPA, XMLFileStructure_Type: XMLFileStructure, CountryOfSubmission_Type: CountryOfSubmission,
+    LogFileContent_Type: LogFileContent } = import.meta;
 
 const sepa = new SEPA();
+sepa.setLogFile("sample.log", { content: LogFileContent.Flags([LogFileContent.information, LogFileContent.error]) });
 if (!sepa.init("stubs/bankdaten.txt")) {
     throw new Error("init: " + sepa.lastError.errorMessage);
 }
@@ -22,4 +24,8 @@ for (const [land, blz, kto] of [[CountryOfSubmission.de, "50070010", "123456"], 
     const iban = sepa.convertBLZKonto(blz, kto);
     Console.WriteLine(`${land.name} BLZ ${blz} Konto ${kto}: IBAN ${iban.iban}, BIC ${iban.bic}`);
 }
+for (const day of [new Date(2026, 3, 2), new Date(2026, 11, 24)]) {
+    Console.WriteLine(`${day.toDateString()}: TARGET-Tag ${sepa.isTargetDatum(day)}, 2 TARGET-Tage später ${sepa.getTargetDatum(day, 2, 1).toDateString()}`);
+}
 sepa.dispose();
+Console.WriteLine("Protokoll in sample.log");

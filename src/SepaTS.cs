@@ -157,7 +157,7 @@ namespace calvalor.SDK.SEPA
                 throw new Exception("Der Datumswert konnte nicht gewandelt werden.");
             }
             
-            return instance.GetTargetDatum(value.Value, days, skip);
+            return Calvalor.Scripting.SDKCore.Helper.DateTimeHelper.ToJsDate(instance.GetTargetDatum(value.Value, days, skip));
         }
 
         public bool isTargetDatum([SDKParam(typeof(DateTime))] object date)

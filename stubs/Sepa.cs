@@ -8,7 +8,9 @@
 //   3 invalid IBAN                                      4 wrong IBAN check digits
 //   5 bank (BLZ or BIC) not in the database             6 country without IBAN, or not in SEPA
 //   7 invalid creditor identifier                       8 BLZ and account give no IBAN
-//   9 unknown version or country of submission
+//   9 unknown version or country of submission       10 unknown log file setting, or the file can't be opened
+//  11 negative day count for GetTargetDatum
+// The log file's content flag 8 (message box) is ignored: the stand-in has no UI.
 using System.Globalization;
 using Calvalor.SEPA.Classes;
 using IbanNet;
@@ -122,7 +124,7 @@ namespace Calvalor.SEPA
     public class Sepa
     {
         private const long ErrNichtInitialisiert = 1, ErrDatenbank = 2, ErrIban = 3, ErrPruefziffer = 4, ErrBank = 5,
-            ErrLand = 6, ErrCI = 7, ErrKonto = 8, ErrVersion = 9;
+            ErrLand = 6, ErrCI = 7, ErrKonto = 8, ErrVersion = 9, ErrLog = 10, ErrTage = 11;
         private static readonly string[] Laender = ["DE", "AT", "CH"];
         private static readonly IbanParser Parser = new(IbanRegistry.Default);
         private static readonly IbanValidator Validator = new();
@@ -133,6 +135,9 @@ namespace Calvalor.SEPA
         private XMLInfo info = new();
         private string? tempPath;
         private int version = 8, land;
+        private string? logPath;
+        private StreamWriter? logWriter;
+        private int logContent, logFlush;
 
         public SepaError LastError { get; private set; } = new(0, "");
         public SepaWarning LastWarning { get; private set; } = new(0, "");
@@ -166,6 +171,7 @@ namespace Calvalor.SEPA
             }
 
             this.tempPath = tempPath;
+            Log(1, $"Init mit der Bankdatenbank '{databasePath}' ({banks.Count} Banken).");
             return true;
         }
 
@@ -179,10 +185,56 @@ namespace Calvalor.SEPA
         {
             Reset();
             banks = null;
+            logWriter?.Dispose();
+            (logWriter, logPath) = (null, null);
         }
 
-        public bool SetLogFile(string path, int action, int content, int flush) => throw new NotImplementedException();
-        public bool SetLogFileInhalt(int content) => throw new NotImplementedException();
+        /// <summary>
+        /// action 1 new file, 2 append, 3 close for now (the next line opens it again), 4 close; content
+        /// bit flags 1 information, 2 hints, 4 errors, 8 message box; flush 0 buffered until closed,
+        /// 1 after each line, 2 flushed and closed after each line.
+        /// </summary>
+        public bool SetLogFile(string path, int action, int content, int flush)
+        {
+            Reset();
+            if (action is < 1 or > 4 || content is < 0 or > 15 || flush is < 0 or > 2)
+            {
+                return Fail(ErrLog, $"Unbekannte Einstellung für die Logdatei (Aktion {action}, Inhalt {content}, Flush {flush}).");
+            }
+
+            logWriter?.Dispose();
+            logWriter = null;
+            if (action >= 3)
+            {
+                logPath = action == 3 ? logPath : null;
+                return true;
+            }
+
+            try
+            {
+                logWriter = new StreamWriter(path, action == 2);
+            }
+            catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or ArgumentException)
+            {
+                logPath = null;
+                return Fail(ErrLog, $"Die Logdatei '{path}' konnte nicht geöffnet werden: {ex.Message}");
+            }
+
+            (logPath, logContent, logFlush) = (path, content, flush);
+            return true;
+        }
+
+        public bool SetLogFileInhalt(int content)
+        {
+            Reset();
+            if (content is < 0 or > 15)
+            {
+                return Fail(ErrLog, $"Unbekannter Inhalt {content} für die Logdatei.");
+            }
+
+            logContent = content;
+            return true;
+        }
         public bool CheckIBAN(string iban)
         {
             Reset();
@@ -297,8 +349,33 @@ namespace Calvalor.SEPA
         public bool CreateXMLExt(XMLCreateExt header) => throw new NotImplementedException();
         public bool WriteXMLExt(XMLWriteExt tx) => throw new NotImplementedException();
         public XMLClose CloseXML() => throw new NotImplementedException();
-        public bool IsTargetDatum(DateTime date) => throw new NotImplementedException();
-        public DateTime GetTargetDatum(DateTime date, int days, int skip) => throw new NotImplementedException();
+        public bool IsTargetDatum(DateTime date)
+        {
+            Reset();
+            return IsTarget(date);
+        }
+
+        /// <summary>
+        /// Counts days on from date: with skip other than 0 TARGET days only, else calendar days and
+        /// a result that is no TARGET day moves on to the next one.
+        /// </summary>
+        public DateTime GetTargetDatum(DateTime date, int days, int skip)
+        {
+            Reset();
+            if (days < 0)
+            {
+                Fail(ErrTage, $"Die Anzahl der Tage ({days}) darf nicht negativ sein.");
+                return date;
+            }
+
+            for (int counted = 0; counted < days;)
+            {
+                date = date.AddDays(1);
+                counted += skip == 0 || IsTarget(date) ? 1 : 0;
+            }
+
+            return NextTarget(date);
+        }
 
         private Iban? ParseIban(string iban)
         {
@@ -407,6 +484,63 @@ namespace Calvalor.SEPA
             return rest == 1 || Fail(ErrCI, $"Die Prüfziffer der Gläubiger-ID '{ci}' ist falsch.");
         }
 
+        private static DateTime NextTarget(DateTime date)
+        {
+            while (!IsTarget(date))
+            {
+                date = date.AddDays(1);
+            }
+
+            return date;
+        }
+
+        /// <summary>
+        /// TARGET2 is closed on weekends, 1 January, Good Friday, Easter Monday, 1 May, 25 and 26 December.
+        /// </summary>
+        private static bool IsTarget(DateTime date)
+        {
+            var day = date.Date;
+            var easter = EasterSunday(day.Year);
+            return day.DayOfWeek is not (DayOfWeek.Saturday or DayOfWeek.Sunday)
+                && (day.Month, day.Day) is not ((1, 1) or (5, 1) or (12, 25) or (12, 26))
+                && day != easter.AddDays(-2) && day != easter.AddDays(1);
+        }
+
+        /// <summary>
+        /// Easter Sunday of the Gregorian calendar (the anonymous Gregorian algorithm).
+        /// </summary>
+        private static DateTime EasterSunday(int year)
+        {
+            int a = year % 19, b = year / 100, c = year % 100, d = b / 4, e = b % 4, f = (b + 8) / 25, g = (b - f + 1) / 3;
+            int h = (19 * a + b - d - g + 15) % 30, i = c / 4, k = c % 4, l = (32 + 2 * e + 2 * i - h - k) % 7;
+            int m = (a + 11 * h + 22 * l) / 451, n = h + l - 7 * m + 114;
+            return new DateTime(year, n / 31, n % 31 + 1);
+        }
+
+        /// <summary>
+        /// Writes a line of that kind (1 information, 2 hint, 4 error) when the log is set and takes it.
+        /// </summary>
+        private void Log(int kind, string text)
+        {
+            if (logPath == null || (logContent & kind) == 0)
+            {
+                return;
+            }
+
+            logWriter ??= new StreamWriter(logPath, true);
+            logWriter.WriteLine($"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {(kind == 1 ? "Information" : kind == 2 ? "Hinweis" : "Fehler")}: {text}");
+            if (logFlush > 0)
+            {
+                logWriter.Flush();
+            }
+
+            if (logFlush == 2)
+            {
+                logWriter.Dispose();
+                logWriter = null;
+            }
+        }
+
         private void Reset()
         {
             LastError = new SepaError(0, "");
@@ -416,6 +550,7 @@ namespace Calvalor.SEPA
         private bool Fail(long code, string message)
         {
             LastError = new SepaError(code, message);
+            Log(4, message);
             return false;
         }
 

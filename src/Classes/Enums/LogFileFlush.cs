@@ -18,7 +18,7 @@ namespace calvalor.SDK.SEPA.Classes.Enums
          {
             0 => LogFileFlush.noFurtherAction,
             1 => LogFileFlush.flush,
-            3 => LogFileFlush.flushAndReopen,
+            2 => LogFileFlush.flushAndReopen,
             _ => throw new ArgumentOutOfRangeException(),
          };
       }
