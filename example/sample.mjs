@@ -1,5 +1,5 @@
 const { SEPA_Type: SEPA, XMLFileStructure_Type: XMLFileStructure, CountryOfSubmission_Type: CountryOfSubmission,
-    LogFileContent_Type: LogFileContent } = import.meta;
+    LogFileContent_Type: LogFileContent, XMLCreateExt_Type: XMLCreateExt, XMLWriteExt_Type: XMLWriteExt } = import.meta;
 
 const sepa = new SEPA();
 sepa.setLogFile("sample.log", { content: LogFileContent.Flags([LogFileContent.information, LogFileContent.error]) });
@@ -26,6 +26,23 @@ for (const [land, blz, kto] of [[CountryOfSubmission.de, "50070010", "123456"], 
 }
 for (const day of [new Date(2026, 3, 2), new Date(2026, 11, 24)]) {
     Console.WriteLine(`${day.toDateString()}: TARGET-Tag ${sepa.isTargetDatum(day)}, 2 TARGET-Tage später ${sepa.getTargetDatum(day, 2, 1).toDateString()}`);
+}
+
+sepa.setVersionUndLand(XMLFileStructure.version8, CountryOfSubmission.de);
+for (const [lastschrift, xmlName] of [[0, "sample-ueberweisungen.xml"], [1, "sample-lastschriften.xml"]]) {
+    const head = new XMLCreateExt();
+    Object.assign(head, { lastschrift, xmlName, msgId: "SAMPLE-" + lastschrift, einreicherName: "Muster GmbH" });
+    sepa.createXMLExt(head);
+    for (const [pmInfoId, empfName, empfIBAN, betrag] of [["B1", "Max Mustermann", "DE76500700100000123456", 120.5],
+        ["B1", "Erika Musterfrau", "AT402011100000012345", 80], ["B2", "Hans Beispiel", "DE54701500000000001234", 19.99]]) {
+        const tx = new XMLWriteExt();
+        Object.assign(tx, { pmInfoId, empfName, empfIBAN, betrag, ausfDatum: new Date(2026, 11, 24), auftragName: "Muster GmbH",
+            auftragIBAN: "DE89370400440532013000", auftragCI: "DE98ZZZ09999999999", mandatId: "M-" + empfName, mandatDatum: new Date(2025, 0, 15),
+            sequenceType: "RCUR", zweck1: "Rechnung 2026-" + pmInfoId });
+        if (!sepa.writeXMLExt(tx)) Console.WriteLine("writeXMLExt: " + sepa.lastError.errorMessage);
+    }
+    const close = sepa.closeXML();
+    Console.WriteLine(`${xmlName}: ${close.anzahl} Buchungen, Summe ${close.summeBetrag} EUR`);
 }
 sepa.dispose();
 Console.WriteLine("Protokoll in sample.log");

@@ -9,7 +9,7 @@
 //   5 bank (BLZ or BIC) not in the database             6 country without IBAN, or not in SEPA
 //   7 invalid creditor identifier                       8 BLZ and account give no IBAN
 //   9 unknown version or country of submission       10 unknown log file setting, or the file can't be opened
-//  11 negative day count for GetTargetDatum
+//  11 negative day count for GetTargetDatum; 12 to 15 belong to the XML file (SepaXml.cs)
 // The log file's content flag 8 (message box) is ignored: the stand-in has no UI.
 using System.Globalization;
 using Calvalor.SEPA.Classes;
@@ -78,7 +78,7 @@ namespace Calvalor.SEPA
         public string SummeBetrag { get; set; } = "";
     }
 
-    public class XMLCreateExt
+    public record XMLCreateExt
     {
         public int Lastschrift { get; set; }
         public string EinreicherName { get; set; } = "";
@@ -91,7 +91,7 @@ namespace Calvalor.SEPA
         public int ShortMsgId { get; set; }
     }
 
-    public class XMLWriteExt
+    public record XMLWriteExt
     {
         public string PmInfoId { get; set; } = "";
         public DateTime AusfDatum { get; set; }
@@ -121,7 +121,7 @@ namespace Calvalor.SEPA
         public int OnlyCheck { get; set; }
     }
 
-    public class Sepa
+    public partial class Sepa
     {
         private const long ErrNichtInitialisiert = 1, ErrDatenbank = 2, ErrIban = 3, ErrPruefziffer = 4, ErrBank = 5,
             ErrLand = 6, ErrCI = 7, ErrKonto = 8, ErrVersion = 9, ErrLog = 10, ErrTage = 11;
@@ -184,7 +184,7 @@ namespace Calvalor.SEPA
         public void Free()
         {
             Reset();
-            banks = null;
+            (banks, header) = (null, null);
             logWriter?.Dispose();
             (logWriter, logPath) = (null, null);
         }
@@ -346,9 +346,6 @@ namespace Calvalor.SEPA
             this.land = land;
             return true;
         }
-        public bool CreateXMLExt(XMLCreateExt header) => throw new NotImplementedException();
-        public bool WriteXMLExt(XMLWriteExt tx) => throw new NotImplementedException();
-        public XMLClose CloseXML() => throw new NotImplementedException();
         public bool IsTargetDatum(DateTime date)
         {
             Reset();
