@@ -8,8 +8,8 @@
 //   3 invalid IBAN                                      4 wrong IBAN check digits
 //   5 bank (BLZ or BIC) not in the database             6 country without IBAN, or not in SEPA
 //   7 invalid creditor identifier                       8 BLZ and account give no IBAN
-//   9 unknown version or country of submission       10 unknown log file setting, or the file can't be opened
-//  11 negative day count for GetTargetDatum; 12 to 15 belong to the XML file (SepaXml.cs)
+//   9 unknown version or country of submission        10 unknown log file setting, or the file can't be opened
+//  11 negative day count for GetTargetDatum            12 to 15 belong to the XML file (SepaXml.cs)
 // The log file's content flag 8 (message box) is ignored: the stand-in has no UI.
 using System.Globalization;
 using Calvalor.SEPA.Classes;
@@ -448,7 +448,8 @@ namespace Calvalor.SEPA
         /// </summary>
         private Bank? FindBank(string bic)
         {
-            var full = bic.Trim().ToUpperInvariant() is { Length: 8 } b ? b + "XXX" : bic.Trim().ToUpperInvariant();
+            var full = bic.Trim().ToUpperInvariant();
+            full = full.Length == 8 ? full + "XXX" : full;
             var bank = banks!.FirstOrDefault(b => b.BIC == full);
             if (bank == null)
             {
