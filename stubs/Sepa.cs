@@ -432,9 +432,17 @@ namespace Calvalor.SEPA
             return FindBank(iban.Country.TwoLetterISORegionName, iban.BankIdentifier ?? "");
         }
 
+        /// <summary>
+        /// The bank of that country and code, or null; FindBank also sets the error.
+        /// </summary>
+        private Bank? BankOf(string land, string blz)
+        {
+            return banks!.FirstOrDefault(b => b.Land == land && b.BLZ == blz);
+        }
+
         private Bank? FindBank(string land, string blz)
         {
-            var bank = banks!.FirstOrDefault(b => b.Land == land && b.BLZ == blz);
+            var bank = BankOf(land, blz);
             if (bank == null)
             {
                 Fail(ErrBank, $"Die Bank mit der BLZ '{blz}' ({land}) ist nicht bekannt.");

@@ -129,7 +129,7 @@ namespace Calvalor.SEPA
         private string BicOf(string iban)
         {
             return Parser.TryParse(iban, out var parsed)
-                ? banks!.FirstOrDefault(b => b.Land == parsed!.Country.TwoLetterISORegionName && b.BLZ == parsed.BankIdentifier)?.BIC ?? ""
+                ? BankOf(parsed!.Country.TwoLetterISORegionName, parsed.BankIdentifier ?? "")?.BIC ?? ""
                 : "";
         }
 
