@@ -46,7 +46,7 @@ public class SDKFactory : ISDKFactory, IModuleSDKFactory
     /// SDKClass name; SepaTS is "SEPA", so its key is "SEPA_Type". A key already in the map is
     /// overwritten, and a null map is replaced by a new dictionary.
     /// </summary>
-    private static IDictionary<string, object?> AppendModulaHostTypeMap(IDictionary<string, object?>? map = null)
+    private static IDictionary<string, object?> AppendModuleHostTypeMap(IDictionary<string, object?>? map = null)
     {
         if (map == null)
         {
@@ -80,6 +80,6 @@ public class SDKFactory : ISDKFactory, IModuleSDKFactory
     /// </summary>
     public static void AppendModuleContext(IDictionary<string, object?> map, Dictionary<string, object?> parameters)
     {
-        AppendModulaHostTypeMap(map);
+        AppendModuleHostTypeMap(map);
     }
 }
