@@ -26,12 +26,12 @@ namespace calvalor.SDK.SEPA
         public bool hasWarning => instance.HasWarning;
 
         /// <summary>
-        /// The cast runs the implicit operator, so each read wraps the library's current error in a
-        /// new object.
+        /// The implicit operator runs on each read, so each read wraps the library's current error
+        /// in a new object.
         /// </summary>
-        public SepaLastErrorTS lastError => (SepaLastErrorTS)instance.LastError;
+        public SepaLastErrorTS lastError => instance.LastError;
 
-        public SepaLastWarningTS lastWarning => (SepaLastWarningTS)instance.LastWarning;
+        public SepaLastWarningTS lastWarning => instance.LastWarning;
 
         public bool writeToTempFirst
         {
@@ -49,7 +49,7 @@ namespace calvalor.SDK.SEPA
 
         public XMLInfoTS info()
         {
-            return (XMLInfoTS)instance.Info();
+            return instance.Info();
         }
 
         public bool setLogFile(string logFilePath, [SDKParam(typeof(LogFileSettings))] IScriptObject? options = null)
@@ -75,7 +75,7 @@ namespace calvalor.SDK.SEPA
 
         public BLZKontoTS getBLZKonto(string iban)
         {
-            return (BLZKontoTS)instance.GetBLZKonto(iban);
+            return instance.GetBLZKonto(iban);
         }
 
         public string getBIC(string blz)
@@ -95,19 +95,8 @@ namespace calvalor.SDK.SEPA
 
         public bool checkIBANLand(string land, bool sepaCountrysOnly = true)
         {
-            // The library takes the country filter as an int, so the flag becomes 1 or 0. Both
-            // branches overwrite the initial value before the call.
-            int var = -1;
-            if (sepaCountrysOnly)
-            {
-                var = 1;
-            }
-            else
-            {
-                var = 0;
-            }
-
-            return instance.CheckIBANLand(land, var);
+            // The library takes the country filter as an int, so the flag becomes 1 or 0.
+            return instance.CheckIBANLand(land, sepaCountrysOnly ? 1 : 0);
         }
 
         public bool setVersionUndLand(XMLFileStructure version, CountryOfSubmission land)
@@ -117,12 +106,12 @@ namespace calvalor.SDK.SEPA
 
         public XMLConvertTS convertBLZKonto(string blz, string konto)
         {
-            return (XMLConvertTS)instance.ConvertBLZKonto(blz, konto);
+            return instance.ConvertBLZKonto(blz, konto);
         }
 
         public XMLBankInfoTS getBankInfo(string bic)
         {
-            return (XMLBankInfoTS)instance.GetBankInfo(bic);
+            return instance.GetBankInfo(bic);
         }
 
         /// <summary>
@@ -141,7 +130,7 @@ namespace calvalor.SDK.SEPA
 
         public XMLCloseTS closeXML()
         {
-            return (XMLCloseTS)instance.CloseXML();
+            return instance.CloseXML();
         }
 
         /// <summary>
