@@ -3,6 +3,7 @@ using calvalor.SDK.SEPA.Classes.Enums;
 using calvalor.SDK.SEPA.Settings;
 using Calvalor.Scripting.SDKCore;
 using Calvalor.Scripting.SDKCore.Enums;
+using Calvalor.Scripting.SDKCore.Helper;
 using Microsoft.ClearScript;
 
 namespace calvalor.SDK.SEPA
@@ -54,7 +55,7 @@ namespace calvalor.SDK.SEPA
 
         public bool setLogFile(string logFilePath, [SDKParam(typeof(LogFileSettings))] IScriptObject? options = null)
         {
-            var settings = calvalor.SDK.SEPA.Settings.LogFileSettings.GetOption(options);
+            var settings = LogFileSettings.GetOption(options);
             return instance.SetLogFile(logFilePath, settings.action.id, settings.content.id, settings.flush.id);
         }
 
@@ -140,18 +141,18 @@ namespace calvalor.SDK.SEPA
         [SDKReturnType(typeof(DateTime))]
         public object? getTargetDatum([SDKParam(typeof(DateTime))] object date, int days, int skip)
         {
-            DateTime? value = Calvalor.Scripting.SDKCore.Helper.DateTimeHelper.FromJsDate(date);
+            DateTime? value = DateTimeHelper.FromJsDate(date);
             if (!value.HasValue)
             {
                 throw new Exception("Der Datumswert konnte nicht gewandelt werden.");
             }
             
-            return Calvalor.Scripting.SDKCore.Helper.DateTimeHelper.ToJsDate(instance.GetTargetDatum(value.Value, days, skip));
+            return DateTimeHelper.ToJsDate(instance.GetTargetDatum(value.Value, days, skip));
         }
 
         public bool isTargetDatum([SDKParam(typeof(DateTime))] object date)
         {
-            DateTime? value = Calvalor.Scripting.SDKCore.Helper.DateTimeHelper.FromJsDate(date);
+            DateTime? value = DateTimeHelper.FromJsDate(date);
             if (!value.HasValue)
             {
                 throw new Exception("Der Datumswert konnte nicht gewandelt werden.");

@@ -21,8 +21,7 @@ namespace calvalor.SDK.SEPA.Classes.Enums
          {
             return null;
          }
-         EnumIntBase[] createFromArray = flags.ToArray<LogFileContent>();
-         return new LogFileContent(createFromArray);
+         return new LogFileContent(flags.ToArray<LogFileContent>());
       }
 
       private LogFileContent(EnumIntBase[] flags) : base(flags) { }
