@@ -27,8 +27,8 @@ namespace calvalor.SDK.SEPA
         public bool hasWarning => instance.HasWarning;
 
         /// <summary>
-        /// The implicit operator runs on each read, so each read wraps the library's current error
-        /// in a new object.
+        /// Each read runs the implicit operator, which wraps the library's current error in a new
+        /// object.
         /// </summary>
         public SepaLastErrorTS lastError => instance.LastError;
 
